@@ -152,3 +152,29 @@ public enum FileState
     Downloading,
     Downloaded
 }
+
+[System.Serializable]
+public class Escalator
+{
+    public BalustradeMaterial balustradeMaterial;
+    public HandrailColor handrailColor;
+    public HandrailProduct handrailProduct;
+    public DirectionIndication directionIndication;
+    public StepWidth stepWidth;
+    public DeckingMaterial deckingMaterial;
+    public SkirtingMaterial skirtingMaterial;
+    public Combs combs;
+    public Combplete combplete;
+    public StepColor stepColor;
+    public StepColorEdges stepColorEdges;
+    public StepGapLighting stepGapLighting;
+    public ControlBox controlBox;
+    public HandrailEntry handrailEntry;
+    public CombplateLighting combplateLighting;
+    public CladdingPanel claddingPanel;
+    public CladdingMaterial claddingMaterial;
+    public BalustradeLighting balustradeLighting;
+    public TrussLighting trussLighting;
+    public RgbLighting rgbLighting;
+    public SpotLighting spotLighting;
+}

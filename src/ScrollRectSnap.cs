@@ -250,6 +250,7 @@ public class ScrollRectSnap : MonoBehaviour
         var target = slideNumber;
 
         target = Mathf.Clamp(target, 0, points.Length - 1);
+        currentSlide = target;
 
         targetH = points[target];
         LerpH = true;

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EscalatorManager : MonoBehaviour
+{
+    public Escalator esc = new Escalator();
+}

@@ -1,0 +1,4 @@
+public class FreeView
+{
+    public static bool isFreeView;
+}
