@@ -23,10 +23,10 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
+        // The scripts destroy GameObjects and a RenderTexture, which holds nothing to free here.
         public static void Destroy(Object obj)
         {
             if (obj is GameObject gameObject) gameObject.Remove();
-            else if (obj is Component component) { component.destroyed = true; component.gameObject.components.Remove(component); }
         }
 
         public static void DontDestroyOnLoad(Object target) => ((GameObject)target).keep = true;
