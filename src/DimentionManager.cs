@@ -404,7 +404,7 @@ public class DimentionManager : MonoBehaviour
         Texture2D screenShot = new Texture2D(width-940, height-190, TextureFormat.RGB24, false);
         cam.Render();
         RenderTexture.active = rt;
-        screenShot.ReadPixels(new Rect(470, 70, width-940, height-170), 0, 0);
+        screenShot.ReadPixels(new Rect(470, 70, width-940, height-190), 0, 0);
         cam.targetTexture = null;
         canvas.GetComponent<CanvasScaler>().matchWidthOrHeight = 0;
         canvas.GetComponent<CanvasScaler>().referenceResolution = new Vector2(2048, 1536);
@@ -412,6 +412,7 @@ public class DimentionManager : MonoBehaviour
         Destroy(rt);
         string filename = "Jalvaro S9300 Dimention Sheet " + DateTime.Now.ToString("yyyy-MM-dd-HHmmss")+".jpg";
         var bytes = screenShot.EncodeToJPG();
+        Destroy(screenShot);
         string destination = "/sdcard/DCIM/Camera/";
         string destination1 = destination + filename;
         if (!Directory.Exists(destination))
@@ -422,7 +423,7 @@ public class DimentionManager : MonoBehaviour
         AndroidJavaObject currentActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
         AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination1);
-        AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent", new object[2] { "android.intent.action.MEDIA_MOUNTED", uriObject });
+        AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent", new object[2] { "android.intent.action.MEDIA_SCANNER_SCAN_FILE", uriObject });
         currentActivity.Call("sendBroadcast", intentObject);
         Application.OpenURL(destination1);
         AndroidJavaClass classType = new AndroidJavaClass("android.media.MediaScannerConnection");

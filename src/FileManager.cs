@@ -112,12 +112,19 @@ public class FileManager : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
 
-        if (!www.isNetworkError)
+        if (!www.isNetworkError && !www.isHttpError)
         {
             File.WriteAllBytes(_path, www.downloadHandler.data);
             fileState = FileState.Downloaded;
             obj.transform.GetChild(1).gameObject.SetActive(false);
         }
+        else
+        {
+            fileState = FileState.NotDownload;
+            loading.SetActive(false);
+            obj.transform.GetChild(1).GetChild(0).gameObject.SetActive(true);
+        }
+        www.Dispose();
     }
 
     public void OpenPDF()
@@ -132,6 +139,7 @@ public class FileManager : MonoBehaviour
 
         VideoPlayer videoPlayer = videoCamera.GetComponent<VideoPlayer>();
         videoPlayer.url = path;
+        videoPlayer.loopPointReached -= EndReached;
         videoPlayer.loopPointReached += EndReached;
 
         videoCamera.SetActive(true);

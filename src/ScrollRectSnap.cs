@@ -58,7 +58,7 @@ public class ScrollRectSnap : MonoBehaviour
         }
         else
         {
-            points[0] = 0;
+            points = new float[] { 0 };
         }
     }
 
@@ -91,7 +91,7 @@ public class ScrollRectSnap : MonoBehaviour
                     //moving left
                     nearestPoint = dragStartNearest + 1;
                 }
-                else if (scroll.velocity.x > 1)
+                else if (scroll.velocity.x > 0)
                 {
                     //moving right
                     nearestPoint = dragStartNearest - 1;
@@ -204,6 +204,7 @@ public class ScrollRectSnap : MonoBehaviour
         target = dragStartNearest - 1;
 
         target = Mathf.Clamp(target, 0, points.Length - 1);
+        currentSlide = target;
 
         targetH = points[target];
         LerpH = true;
@@ -230,6 +231,7 @@ public class ScrollRectSnap : MonoBehaviour
         target = dragStartNearest + 1;
 
         target = Mathf.Clamp(target, 0, points.Length - 1);
+        currentSlide = target;
 
         targetH = points[target];
         LerpH = true;

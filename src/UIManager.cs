@@ -150,6 +150,7 @@ public class UIManager : MonoBehaviour
         timer = 0;
         mainCamera.transform.parent.position = Vector3.zero;
         mainCamera.transform.parent.localRotation = Quaternion.identity;
+        StopAllCoroutines();
         StartCoroutine(AnimateCamera());
 
         topButtons[selectedTopButton].color = Color.white;

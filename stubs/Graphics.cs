@@ -43,13 +43,17 @@ namespace UnityEngine
     {
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : base(width, height) { }
 
-        // Copies a rect of RenderTexture.active to (destX, destY), clipped to both.
+        // Copies a rect of RenderTexture.active to (destX, destY); a rect that does not fit in both is an error, and not read.
         public void ReadPixels(Rect source, int destX, int destY)
         {
             RenderTexture from = RenderTexture.active;
-            int x = (int)source.x, y = (int)source.y;
-            int w = Math.Min(Math.Min((int)source.width, from.width - x), width - destX);
-            for (int row = 0; row < (int)source.height && y + row < from.height && destY + row < height; row++)
+            int x = (int)source.x, y = (int)source.y, w = (int)source.width, h = (int)source.height;
+            if (x + w > from.width || y + h > from.height || destX + w > width || destY + h > height)
+            {
+                Debug.Log("Trying to read pixel out of bounds");
+                return;
+            }
+            for (int row = 0; row < h; row++)
                 Array.Copy(from.pixels, ((y + row) * from.width + x) * 3, pixels, ((destY + row) * width + destX) * 3, w * 3);
         }
 

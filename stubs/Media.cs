@@ -18,7 +18,7 @@ namespace UnityEngine.Networking
         string url;
         volatile bool done;
         public float downloadProgress;
-        public bool isNetworkError;
+        public bool isNetworkError, isHttpError;
         public DownloadHandler downloadHandler = new DownloadHandler();
 
         public bool isDone => done;
@@ -26,12 +26,14 @@ namespace UnityEngine.Networking
         public static UnityWebRequest Get(string uri) => new UnityWebRequest { url = uri };
 
         public void Send() => Task.Run(Download);
+        public void Dispose() => downloadHandler = null;
 
         async Task Download()
         {
             try
             {
                 using HttpResponseMessage response = await client.GetAsync(url, HttpCompletionOption.ResponseHeadersRead);
+                isHttpError = (int)response.StatusCode >= 400;
                 long length = response.Content.Headers.ContentLength ?? 0;
                 using Stream stream = await response.Content.ReadAsStreamAsync();
                 MemoryStream data = new MemoryStream();

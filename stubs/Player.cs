@@ -16,13 +16,13 @@ namespace UnityEngine
         public static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
         internal static readonly List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
-        static readonly List<Routine> routines = new List<Routine>();
+        internal static readonly List<Routine> routines = new List<Routine>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static string pendingScene;
         internal static AsyncOperation loading;
         static bool building;
 
-        class Routine { public MonoBehaviour owner; public IEnumerator steps; public int frame; }
+        internal class Routine { public MonoBehaviour owner; public IEnumerator steps; public int frame; }
 
         public static bool busy => routines.Count > 0 || invokes.Count > 0 || pendingScene != null;
 

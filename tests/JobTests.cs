@@ -110,6 +110,14 @@ public class JobTests : Kiosk
         Assert.Contains(slides + "Caption2: Slide 3", screen);
         Assert.Equal(new[] { "Canvas/Escalator/SlidePopup/Backdrop RGBA(0.000, 0.000, 0.000, 0.500)", "Canvas/Escalator/SlidePopup/SlideImage2 " + Grey },
             screen.Where(l => l.Contains("SlidePopup")));
+
+        // Two taps on an arrow before the snap ends move one slide, and a tap opens that slide.
+        Tap("SlideImage2 PopupController.ClosePopupImage");
+        Find<ScrollRectSnap>("Slides").Left();
+        Find<ScrollRectSnap>("Slides").Left();
+        screen = Tap("Slides ScrollRectSnap.OnClick SlidePopup");
+        Assert.Contains(slides + "Caption1: Slide 2", screen);
+        Assert.Contains("Canvas/Escalator/SlidePopup/SlideImage1 " + Grey, screen);
     }
 
     [Fact]
@@ -136,7 +144,8 @@ public class JobTests : Kiosk
     {
         byte[] brochure = new byte[300000];
         new Random(1).NextBytes(brochure);
-        using HttpListener server = Serve(new Dictionary<string, byte[]> { ["/brochures/brochure.pdf"] = brochure, ["/videos/video.mp4"] = Mp4(2) });
+        Dictionary<string, byte[]> files = new Dictionary<string, byte[]> { ["/brochures/brochure.pdf"] = brochure };
+        using HttpListener server = Serve(files);
         Host.Start(2048, 1536, server.Prefixes.First().TrimEnd('/'));
         Tap("Home MenuManager.ShowLayout Downloads");
 
@@ -147,6 +156,10 @@ public class JobTests : Kiosk
         Assert.Contains("Canvas/Downloads/video/Overlay/Icon " + Grey, screen);
         Assert.Contains("OpenURL " + path, Printed(() => Tap("brochure FileManager.OpenPDF")));
 
+        // A file the server does not have is not saved, and its download button comes back.
+        Assert.Contains("Canvas/Downloads/video/Overlay/Icon " + Grey, Tap("video FileManager.DownloadVideo video"));
+        Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "videos", "video.mp4")));
+        files["/videos/video.mp4"] = Mp4(2);
         Assert.DoesNotContain(Tap("video FileManager.DownloadVideo video"), l => l.StartsWith("Canvas/Downloads/video/Overlay"));
         Assert.Contains("Canvas/VideoController/Pause: Pause", Tap("video FileManager.PlayVideo"));
         Assert.DoesNotContain(Tap("wait 1.5"), l => l.StartsWith("Canvas/VideoController"));
@@ -227,7 +240,8 @@ public class JobTests : Kiosk
     public void Dimension_sheet_is_saved_to_the_gallery_as_a_JPEG()
     {
         DateTime start = DateTime.UtcNow.AddSeconds(-1);
-        List<string> screen = Tap("Home MenuManager.ShowLayout Dimensions", "Sheet DimentionManager.SaveDimentionSheet Sheet");
+        List<string> screen = null;
+        Assert.DoesNotContain("out of bounds", Printed(() => screen = Tap("Home MenuManager.ShowLayout Dimensions", "Sheet DimentionManager.SaveDimentionSheet Sheet")));
         Assert.Contains("Canvas/Dimensions/Popup: Successfully saved to the Gallery", screen);
         string saved = Directory.GetFiles("/sdcard/DCIM/Camera/", "Jalvaro S9300 Dimention Sheet *.jpg").Single(f => File.GetLastWriteTimeUtc(f) >= start);
         Assert.Equal(new byte[] { 0xFF, 0xD8, 0xFF }, File.ReadAllBytes(saved).Take(3));

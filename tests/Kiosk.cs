@@ -52,7 +52,7 @@ public abstract class Kiosk
         return Box("ftyp", "isom".Select(c => (byte)c).ToArray(), Int(0)).Concat(Box("moov", Box("mvhd", new byte[12], Int(1000), Int(seconds * 1000), new byte[80]))).ToArray();
     }
 
-    // Serves the files from 127.0.0.1 on a free port.
+    // Serves the files from 127.0.0.1 on a free port; any other path is 404 Not Found.
     protected static HttpListener Serve(Dictionary<string, byte[]> files)
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -67,7 +67,8 @@ public abstract class Kiosk
             while (server.IsListening)
             {
                 HttpListenerContext context = await server.GetContextAsync();
-                byte[] body = files[context.Request.Url.AbsolutePath];
+                if (!files.TryGetValue(context.Request.Url.AbsolutePath, out byte[] body))
+                    (context.Response.StatusCode, body) = (404, "Not Found"u8.ToArray());
                 context.Response.ContentLength64 = body.Length;
                 await context.Response.OutputStream.WriteAsync(body);
                 context.Response.Close();
