@@ -150,7 +150,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public void StartCoroutine(IEnumerator routine) => Player.StartCoroutine(this, routine);
-        public void StopAllCoroutines() => Player.routines.RemoveAll(r => r.owner == this);
+        public void StopAllCoroutines() => Player.StopCoroutines(this);
         public void Invoke(string methodName, float time) => Player.invokes.Add((this, methodName, Time.time + time));
     }
 }

@@ -16,13 +16,13 @@ namespace UnityEngine
         public static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
         internal static readonly List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
-        internal static readonly List<Routine> routines = new List<Routine>();
+        static readonly List<Routine> routines = new List<Routine>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static string pendingScene;
         internal static AsyncOperation loading;
         static bool building;
 
-        internal class Routine { public MonoBehaviour owner; public IEnumerator steps; public int frame; }
+        class Routine { public MonoBehaviour owner; public IEnumerator steps; public int frame; }
 
         public static bool busy => routines.Count > 0 || invokes.Count > 0 || pendingScene != null;
 
@@ -73,6 +73,8 @@ namespace UnityEngine
             routines.Add(r);
             Step(r);
         }
+
+        internal static void StopCoroutines(MonoBehaviour owner) => routines.RemoveAll(r => r.owner == owner);
 
         static void Step(Routine r)
         {
