@@ -392,13 +392,13 @@ public class DimentionManager : MonoBehaviour
     {
         canvas.GetComponent<CanvasScaler>().matchWidthOrHeight = 1;
         canvas.GetComponent<CanvasScaler>().referenceResolution = new Vector2(2048, 2688);
-        StartCoroutine(UploadPNG());
+        StartCoroutine(SaveScreenshot());
     }
-    public System.Collections.IEnumerator UploadPNG() {
+    public IEnumerator SaveScreenshot() {
         yield return new WaitForEndOfFrame();
         Camera cam = Camera.main;
-        int width = (int)Mathf.Round(2048);
-        int height = (int)Mathf.Round(1536);
+        int width = 2048;
+        int height = 1536;
         RenderTexture rt = new RenderTexture(width, height, 24); 
         cam.targetTexture = rt;
         Texture2D screenShot = new Texture2D(width-940, height-190, TextureFormat.RGB24, false);
@@ -414,22 +414,22 @@ public class DimentionManager : MonoBehaviour
         var bytes = screenShot.EncodeToJPG();
         Destroy(screenShot);
         string destination = "/sdcard/DCIM/Camera/";
-        string destination1 = destination + filename;
+        string filePath = destination + filename;
         if (!Directory.Exists(destination))
         {
             Directory.CreateDirectory(destination);
         }
-        File.WriteAllBytes(destination1, bytes);
+        File.WriteAllBytes(filePath, bytes);
         AndroidJavaObject currentActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-        AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination1);
+        AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + filePath);
         AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent", new object[2] { "android.intent.action.MEDIA_SCANNER_SCAN_FILE", uriObject });
         currentActivity.Call("sendBroadcast", intentObject);
-        Application.OpenURL(destination1);
+        Application.OpenURL(filePath);
         AndroidJavaClass classType = new AndroidJavaClass("android.media.MediaScannerConnection");
-        classType.CallStatic("scanFile", currentActivity, new string[] { destination1 }, new string[] { "image/jpg" }, null);
+        classType.CallStatic("scanFile", currentActivity, new string[] { filePath }, new string[] { "image/jpg" }, null);
 
-        File.WriteAllBytes(destination1,bytes);
+        File.WriteAllBytes(filePath,bytes);
         Popup.GetComponentInChildren<Text>().text = "Successfully saved to the Gallery";
         Popup.SetActive(true);
     }
