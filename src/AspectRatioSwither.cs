@@ -7,13 +7,13 @@ public class AspectRatioSwither : MonoBehaviour
     private GameObject iPad;
     [SerializeField]
     private GameObject iPhone;
-    public static float aspectRation;
+    public static float aspectRatio;
 
     private void Awake()
     {
-        aspectRation = (float)Screen.width / (float)Screen.height;
+        aspectRatio = (float)Screen.width / Screen.height;
 
-        if (aspectRation < 1.5)
+        if (aspectRatio < 1.5)
         {
             iPhone.SetActive(false);
             iPad.SetActive(true);

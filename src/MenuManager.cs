@@ -95,7 +95,7 @@ public class MenuManager : MonoBehaviour
 
     public void ShowSafetyFeature(GameObject layout)
     {
-        if (AspectRatioSwither.aspectRation < 1.5f)
+        if (AspectRatioSwither.aspectRatio < 1.5f)
         {
             for (int i = 0; i < 5; i++)
             {
