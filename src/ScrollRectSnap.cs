@@ -189,8 +189,6 @@ public class ScrollRectSnap : MonoBehaviour
 
     public void Left()
     {
-        currentSlide--;
-
         if (dragInit)
         {
             dragStartNearest = FindNearest(scroll.horizontalNormalizedPosition, points);
@@ -199,9 +197,7 @@ public class ScrollRectSnap : MonoBehaviour
         LerpH = false;
         LerpV = false;
 
-        var target = FindNearest(scroll.horizontalNormalizedPosition, points);
-
-        target = dragStartNearest - 1;
+        var target = dragStartNearest - 1;
 
         target = Mathf.Clamp(target, 0, points.Length - 1);
         currentSlide = target;
@@ -216,8 +212,6 @@ public class ScrollRectSnap : MonoBehaviour
 
     public void Right()
     {
-        currentSlide++;
-
         if (dragInit)
         {
             dragStartNearest = FindNearest(scroll.horizontalNormalizedPosition, points);
@@ -226,9 +220,7 @@ public class ScrollRectSnap : MonoBehaviour
         LerpH = false;
         LerpV = false;
 
-        var target = FindNearest(scroll.horizontalNormalizedPosition, points);
-
-        target = dragStartNearest + 1;
+        var target = dragStartNearest + 1;
 
         target = Mathf.Clamp(target, 0, points.Length - 1);
         currentSlide = target;
